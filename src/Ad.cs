@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class Ad : MonoBehaviour {
+	float xCentre = Screen.width / 2;
+	float yCentre = Screen.height / 2;
+	
+	// Use this for initialization
+	void Start () {
+		// Lets the display follow the device's orientation.
+		Screen.orientation = ScreenOrientation.AutoRotation;
+	}
+	
+	void onModuleClosedEvent(string placement) {
+		print("onModuleClosed:" + placement);
+	}
+	
+	/// <summary>
+	/// Logs placement, error and cached flag, separated by colons.
+	/// </summary>
+	void onModuleFailedEvent(string placement, string error, bool cached) {
+		print("onModuleFailed:" + placement + ":" + error + ":" + cached);
+	}
+	
+	void onModuleLoadedEvent(string placement) {
+		print("onModuleLoaded:" + placement);
+	}
+	
+	void onModuleCachedEvent(string placement) {
+	}
+}
