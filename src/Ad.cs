@@ -8,6 +8,17 @@ public class Ad : MonoBehaviour {
 	void Start () {
 		// Lets the display follow the device's orientation.
 		Screen.orientation = ScreenOrientation.AutoRotation;
+		AdManager.onModuleClosedEvent += onModuleClosedEvent;
+		AdManager.onModuleFailedEvent += onModuleFailedEvent;
+		AdManager.onModuleLoadedEvent += onModuleLoadedEvent;
+		AdManager.onModuleCachedEvent += onModuleCachedEvent;
+	}
+	
+	void OnDestroy () {
+		AdManager.onModuleClosedEvent -= onModuleClosedEvent;
+		AdManager.onModuleFailedEvent -= onModuleFailedEvent;
+		AdManager.onModuleLoadedEvent -= onModuleLoadedEvent;
+		AdManager.onModuleCachedEvent -= onModuleCachedEvent;
 	}
 	
 	void onModuleClosedEvent(string placement) {

@@ -55,7 +55,7 @@ public class BunkerScripts : MonoBehaviour {
 				// value until a shot clears it.
 				if(angle < 35)
 				{
-					if(GlobalScripts.GlobalInfo.isshootAiShip)
+					if(GlobalScripts.GlobalInfo.isStartlauch)
 					{
 						shootflag = true;
 					}

@@ -71,6 +71,7 @@ public class GameManager : MonoBehaviour {
 		GlobalInfo.isstart = false;
 		levelnumber = GlobalInfo.levelnumber;
 		Tcontroller = GameObject.Find("Controller");
+		CameraTransParent = mysubmarine.transform;
 		// levelnumber is 1-based, so level 1 uses index 0 here and in Mission, myshippos and
 		// MissionNumber.
 		briefingLabel[levelnumber - 1].SetActive(true);
@@ -149,7 +150,7 @@ public class GameManager : MonoBehaviour {
 			// Once the mission has ended escape goes to the menu; during the briefing it skips it,
 			// afterwards it pauses.
 			if(childcount == 0 || secTime == 0 || myHealth.fillAmount == 0) {
-				Application.LoadLevel("MainMenu");
+				returnHome();
 			} else if (GlobalInfo.isstart) {
 				Pause();
 			} else {
