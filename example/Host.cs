@@ -41,8 +41,7 @@ public static class Host {
 			GameObject button = GameObject.Find(w[1]);
 			if (button == null || button.GetComponent<UIButton>() == null) return "no button " + w[1] + " is showing\n" + Status();
 			// The level buttons 1 to 5 call ClickLevel with themselves.
-			controller.SendMessage(char.IsDigit(w[1][0]) ? "ClickLevel" : w[1], button.GetComponent<UIButton>());
-			Frames(1);
+			Frames(1, () => controller.SendMessage(char.IsDigit(w[1][0]) ? "ClickLevel" : w[1], button.GetComponent<UIButton>()));
 			break;
 		case "key" when w.Length == 2:
 			Input.keyDown = w[1];
@@ -54,9 +53,10 @@ public static class Host {
 		case "slide" when one:
 			GameManager gm = controller.GetComponent<GameManager>();
 			if (gm == null || !gm.slider.gameObject.activeInHierarchy) return "no slider is showing\n" + Status();
-			gm.slider.value = a;
-			controller.SendMessage("ChangeSliderValue");
-			Frames(1);
+			Frames(1, () => {
+				gm.slider.value = a;
+				controller.SendMessage("ChangeSliderValue");
+			});
 			break;
 		case "drag" when two:
 			Input.mouseHeld = true;
@@ -78,10 +78,10 @@ public static class Host {
 		return Status();
 	}
 
-	static void Frames (int count) {
+	static void Frames (int count, Action input = null) {
 		for (int i = 0; i < count && !Player.ended; i++) {
 			GameObject scene = controller;
-			Player.Frame(1 / 30f);
+			Player.Frame(1 / 30f, i == 0 ? input : null);
 			// A scene just loaded runs its first frame before the player can touch it.
 			if (controller != scene) Player.Frame(1 / 30f);
 		}

@@ -15,6 +15,7 @@ public static class Scenes {
 		GameObject o = new GameObject(name);
 		if (parent != null) o.transform.parent = parent.transform;
 		o.transform.localPosition = new Vector3(x, y, z);
+		o.transform.localRotation = Quaternion.identity;
 		return o;
 	}
 

@@ -355,7 +355,8 @@ namespace UnityEngine
 			Application.scenes[scene]();
 		}
 
-		public static void Frame(float seconds)
+		// The player's input, if any, comes after Start and before Update, once the frame's time is set.
+		public static void Frame(float seconds, Action input = null)
 		{
 			Time.deltaTime = seconds * Time.timeScale;
 			foreach (MonoBehaviour b in Scripts()) {
@@ -364,6 +365,7 @@ namespace UnityEngine
 					Call(b, "Start");
 				}
 			}
+			if (input != null) input();
 			foreach (MonoBehaviour b in Scripts()) {
 				if (b.started && Live(b)) Call(b, "Update");
 			}
