@@ -134,6 +134,7 @@ public static class Scenes {
 		gm.firebutton = GameObject.Find("TankShoot").AddComponent<UISprite>();
 		gm.missile = Panel("missile", gm.ingame, "MissileShoot");
 		gm.missilebutton = GameObject.Find("MissileShoot").AddComponent<UISprite>();
+		Off(gm.missile);
 		gm.MangButton = GameObject.Find("sight");
 		gm.myHealth = Obj("health", gm.ingame).AddComponent<UISprite>();
 		gm.timelabel = Obj("clock", gm.ingame).AddComponent<UILabel>();
@@ -145,7 +146,6 @@ public static class Scenes {
 		gm.missionCom = Off(Panel("missionCom", ui, "NextLevel", "Replay", "returnHome"));
 		gm.complete = Off(Panel("complete", ui, "Replay", "returnHome"));
 		gm.missionFail = Off(Panel("missionFail", ui, "Replay", "returnHome"));
-		Off(gm.missile);
 
 		// The radar's view sits in a corner of the UI.
 		GameObject radar = Obj("RadarCamera");
