@@ -1,11 +1,13 @@
 using UnityEngine;
 
 public class Ad : MonoBehaviour {
-	float xCentre = Screen.width / 2;
-	float yCentre = Screen.height / 2;
+	float xCentre;
+	float yCentre;
 	
 	// Use this for initialization
 	void Start () {
+		xCentre = Screen.width / 2;
+		yCentre = Screen.height / 2;
 		// Lets the display follow the device's orientation.
 		Screen.orientation = ScreenOrientation.AutoRotation;
 		AdManager.onModuleClosedEvent += onModuleClosedEvent;

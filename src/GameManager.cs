@@ -391,8 +391,8 @@ public class GameManager : MonoBehaviour {
 	public void Replay() {	
 		
 		// After a win levelnumber was already incremented, so this steps back to replay the same
-		// level.
-		if(isnextlevel && GlobalInfo.levelnumber != 10) {
+		// level; after the last level it stayed at 5.
+		if(isnextlevel && !complete.activeSelf) {
 			GlobalInfo.levelnumber--;
 		} 
 		GlobalInfo.istankshell = false;

@@ -291,6 +291,7 @@ public class GameTests {
 		GameManager.childcount = 0;
 		Assert.Contains("[complete] level 5", Play("wait 3.1"));
 		Assert.Equal(4, PlayerPrefs.GetInt("SubmarineLevel"));
+		Assert.StartsWith("BattleField [briefing] level 5", Play("tap Replay"));
 	}
 
 	[Fact]
