@@ -54,7 +54,7 @@ public class GameManager : MonoBehaviour {
 	public GameObject briefingcamera;
 	public static GameManager instance;
 	float slidervalue;
-	float aaaa;
+	float sightRaise;
 	bool istankdes = true;
 	public GameObject mytankdestroypar;
 	// Use this for initialization
@@ -449,7 +449,7 @@ public class GameManager : MonoBehaviour {
 		} else {
 			// Leaving the sight resets the zoom offset, camera mount and slider to their start
 			// values.
-			aaaa = 0;
+			sightRaise = 0;
 			specialCameraPos.transform.localPosition = new Vector3(0, 0.17f, 0.032f);
 			specialCameraPos.transform.localRotation = Quaternion.Euler(0,0,0);
 			Camera.main.transform.parent = null;
@@ -461,10 +461,10 @@ public class GameManager : MonoBehaviour {
 	
 	public void ChangeSliderValue() {
 		if(GlobalInfo.cameraFlag) {
-			// Raises the sight mount by the slider change times the submarine's depth; aaaa sums
-			// the changes times 5 and movement stops once it reaches 3.
-			aaaa += (slidervalue - slider.value)*5;		
-			if(aaaa < 3) {
+			// Raises the sight mount by the slider change times the submarine's depth; sightRaise
+			// sums the changes times 5 and movement stops once it reaches 3.
+			sightRaise += (slidervalue - slider.value)*5;		
+			if(sightRaise < 3) {
 				specialCameraPos.transform.localPosition += new Vector3(0,
 			                                                        (slidervalue - slider.value)
 			                                                        * Mathf.Abs(mysubmarine.transform.position.y)* 1.5f,0);
