@@ -33,12 +33,12 @@ public class ArtilleryShellBeahviour : MonoBehaviour {
 				col.gameObject.transform.GetComponent<ShipController>().myhealthbar -= 0.033f;
 			}
 			
-			GameObject powerparticle = (GameObject)Instantiate(artilleryshellpar, col.contacts[0].point, Quaternion.identity);
+			Instantiate(artilleryshellpar, col.contacts[0].point, Quaternion.identity);
 			Destroy(gameObject);
 		}
 		else
 		{
-			GameObject powerparticle = (GameObject)Instantiate(otherpar, col.contacts[0].point, Quaternion.identity);
+			Instantiate(otherpar, col.contacts[0].point, Quaternion.identity);
 			Destroy(gameObject);
 		}
 	}

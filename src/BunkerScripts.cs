@@ -84,7 +84,7 @@ public class BunkerScripts : MonoBehaviour {
 					{
 						if(shotTime >= 5)
 						{
-							GameObject newFlame = Instantiate(bunkerFlame, carronSPs[0].position, carronSPs[0].rotation) as GameObject;
+							Instantiate(bunkerFlame, carronSPs[0].position, carronSPs[0].rotation);
 							GameObject newShell = Instantiate(bunkerShell, carronSPs[0].position, carronSPs[0].rotation) as GameObject;
 							newShell.transform.LookAt(mytank.transform.position+offset);
 							shotTime = 0;
@@ -94,7 +94,7 @@ public class BunkerScripts : MonoBehaviour {
 						}
 						if(shotTime1 >= 6)
 						{
-							GameObject newFlame = Instantiate(bunkerFlame, carronSPs[1].position, carronSPs[1].rotation) as GameObject;
+							Instantiate(bunkerFlame, carronSPs[1].position, carronSPs[1].rotation);
 							GameObject newShell = Instantiate(bunkerShell, carronSPs[1].position, carronSPs[1].rotation) as GameObject;
 							newShell.transform.LookAt(mytank.transform.position+offset);
 							shotTime1 = 0;
@@ -103,7 +103,7 @@ public class BunkerScripts : MonoBehaviour {
 						}
 						if(shotTime2 >= 6.5f)
 						{
-							GameObject newFlame = Instantiate(bunkerFlame, carronSPs[2].position, carronSPs[2].rotation) as GameObject;
+							Instantiate(bunkerFlame, carronSPs[2].position, carronSPs[2].rotation);
 							GameObject newShell = Instantiate(bunkerShell, carronSPs[2].position, carronSPs[2].rotation) as GameObject;
 							newShell.transform.LookAt(mytank.transform.position+offset);
 							shotTime2 = 0;
@@ -115,7 +115,7 @@ public class BunkerScripts : MonoBehaviour {
 					{
 						if(shotTime2 >= time)
 						{
-							GameObject newFlame = Instantiate(bunkerFlame, carronSPs[0].position, carronSPs[0].rotation) as GameObject;
+							Instantiate(bunkerFlame, carronSPs[0].position, carronSPs[0].rotation);
 							GameObject newShell = Instantiate(bunkerShell, carronSPs[0].position, carronSPs[0].rotation) as GameObject;
 							newShell.transform.LookAt(mytank.transform.position+offset);
 							shotTime2 = 0;

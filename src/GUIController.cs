@@ -41,8 +41,6 @@ public class GUIController : MonoBehaviour {
 			musicf.SetActive(true);		
 		}
 
-		GameObject admob = GameObject.Find("Admob");
-
 	}
 
 	void Update() {

@@ -211,7 +211,7 @@ public class GameManager : MonoBehaviour {
 			GlobalInfo.isMissileshell = false;
 			GlobalInfo.isPause = true;
 			Camera.main.transform.parent = null;
-			Camera.main.transform.GetComponent<SmoothFollow>().enabled = true;;
+			Camera.main.transform.GetComponent<SmoothFollow>().enabled = true;
 
 			// Waits completeTime (3 seconds) of play before showing the result.
 			if(completeTime < 0) {
@@ -256,12 +256,12 @@ public class GameManager : MonoBehaviour {
 			GlobalInfo.isPause = true;
 			mysubmarine.transform.GetComponent<RadarSystem>().enabled = false;
 			Camera.main.transform.parent = null;
-			Camera.main.transform.GetComponent<SmoothFollow>().enabled = true;;
+			Camera.main.transform.GetComponent<SmoothFollow>().enabled = true;
 			mysubmarine.SetActive(false);
 
 			if(istankdes) {
 				// Destruction effect spawned once, guarded by istankdes.
-				GameObject des = (GameObject)Instantiate(mytankdestroypar, mysubmarine.transform.position, mysubmarine.transform.rotation);
+				Instantiate(mytankdestroypar, mysubmarine.transform.position, mysubmarine.transform.rotation);
 				istankdes = false;
 			}
 			
@@ -290,7 +290,7 @@ public class GameManager : MonoBehaviour {
 			GlobalInfo.isPause = true;
 			mysubmarine.transform.GetComponent<RadarSystem>().enabled = false;
 			Camera.main.transform.parent = null;
-			Camera.main.transform.GetComponent<SmoothFollow>().enabled = true;;
+			Camera.main.transform.GetComponent<SmoothFollow>().enabled = true;
 
 			if(Time.timeScale < 0.1f) {
 				if(admobflag) {
@@ -453,7 +453,7 @@ public class GameManager : MonoBehaviour {
 			specialCameraPos.transform.localPosition = new Vector3(0, 0.17f, 0.032f);
 			specialCameraPos.transform.localRotation = Quaternion.Euler(0,0,0);
 			Camera.main.transform.parent = null;
-			Camera.main.transform.GetComponent<SmoothFollow>().enabled = true;;
+			Camera.main.transform.GetComponent<SmoothFollow>().enabled = true;
 			slight.SetActive(false);
 			slider.value = 1;
 		}

@@ -39,21 +39,21 @@ public class MissileBehaviour : MonoBehaviour {
 			if(col.gameObject.GetComponent<MoveAiTank>().pd != 0) {
 				col.gameObject.SendMessage("HealthFunc",100f,SendMessageOptions.DontRequireReceiver);	
 			}
-			GameObject exp =(GameObject) Instantiate(explosion,col.contacts[0].point,Quaternion.identity);
+			Instantiate(explosion,col.contacts[0].point,Quaternion.identity);
 		} else if (col.gameObject.tag == "bigEnemy") {
 			Destroy(gameObject);
 			if(col.gameObject.GetComponent<MoveAiTank>().pd != 0) {
 				col.gameObject.SendMessage("HealthFunc",55f,SendMessageOptions.DontRequireReceiver);	
 			}
-			GameObject exp =(GameObject) Instantiate(explosion,col.contacts[0].point,Quaternion.identity);
+			Instantiate(explosion,col.contacts[0].point,Quaternion.identity);
 		} else if (col.gameObject.tag == "Bunker") {
 			Destroy(gameObject);
 			if(col.gameObject.GetComponent<BunkerScripts>().pd != 0) {
 				col.gameObject.SendMessage("HealthFunc",55f,SendMessageOptions.DontRequireReceiver);	
 			}
-			GameObject exp =(GameObject) Instantiate(explosion,col.contacts[0].point,Quaternion.identity);
+			Instantiate(explosion,col.contacts[0].point,Quaternion.identity);
 		} else {
-			GameObject exp =(GameObject) Instantiate(explosion,col.contacts[0].point,Quaternion.identity);
+			Instantiate(explosion,col.contacts[0].point,Quaternion.identity);
 			Destroy(gameObject);
 		}
 	}
