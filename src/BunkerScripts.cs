@@ -137,9 +137,9 @@ public class BunkerScripts : MonoBehaviour {
 	
 	}
 
-	public void HealthFunc(float blood)
+	public void HealthFunc(float damage)
 	{
-		pd -= blood;
+		pd -= damage;
 		if(pd <= 0 )
 		{
 			pd = 0;

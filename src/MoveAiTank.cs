@@ -18,9 +18,9 @@ public class MoveAiTank : MonoBehaviour {
 		}
 	}
 
-	public void HealthFunc(float blood)
+	public void HealthFunc(float damage)
 	{
-		pd -= blood;
+		pd -= damage;
 		if(pd <= 0 )
 		{
 			pd = 0;
