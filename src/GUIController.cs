@@ -127,7 +127,7 @@ public class GUIController : MonoBehaviour {
 	}	
 
 	public void ClickMusic() {
-		GlobalScripts.GlobalInfo.isMusic = !GlobalScripts.GlobalInfo.isMusic;
+		GlobalInfo.isMusic = !GlobalInfo.isMusic;
 
 		if(GlobalInfo.isMusic) {
 			musict.SetActive(true);

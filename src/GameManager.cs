@@ -66,8 +66,8 @@ public class GameManager : MonoBehaviour {
 		}
 		GlobalInfo.cameraFlag = false;
 		GlobalInfo.cameraTrans = false;
-		GlobalScripts.GlobalInfo.isPause = false;
-		GlobalScripts.GlobalInfo.isStartlauch = false;
+		GlobalInfo.isPause = false;
+		GlobalInfo.isStartlauch = false;
 		GlobalInfo.isstart = false;
 		levelnumber = GlobalInfo.levelnumber;
 		Tcontroller = GameObject.Find("Controller");
@@ -233,7 +233,7 @@ public class GameManager : MonoBehaviour {
 						complete.SetActive(true);
 					}
 					
-					if(GlobalScripts.GlobalInfo.levelnumber > PlayerPrefs.GetInt("SubmarineLevel")) {
+					if(GlobalInfo.levelnumber > PlayerPrefs.GetInt("SubmarineLevel")) {
 						// Saves the index of the highest level cleared, at 0-based count; clearing
 						// level 3 stores 3, unlocking level 4.
 						PlayerPrefs.SetInt("SubmarineLevel",GlobalInfo.levelnumber - 1);
